@@ -1,4 +1,5 @@
 using Avalonia.Controls;
+using Avalonia.Markup.Xaml;
 
 namespace HtpcSettings.Views;
 
@@ -10,4 +11,6 @@ public partial class CorePage : UserControl
         // DataContext.
         InitializeComponent();
     }
+
+    private void InitializeComponent() => AvaloniaXamlLoader.Load(this);
 }
