@@ -15,25 +15,18 @@ public class MainWindow : Window
 
     private MainWindowViewModel ViewModel => (MainWindowViewModel)DataContext!;
 
-    private void OnSave(object? sender, RoutedEventArgs e)
-    {
-        try
-        {
-            ViewModel.Save();
-            ViewModel.StatusMessage = $"Saved to {ViewModel.ConfigPath}";
-        }
-        catch (Exception ex)
-        {
-            ViewModel.StatusMessage = ex.Message;
-        }
-    }
+    private void OnSave(object? sender, RoutedEventArgs e) =>
+        Report(ViewModel.Save, () => $"Saved to {ViewModel.ConfigPath}");
 
-    private void OnReload(object? sender, RoutedEventArgs e)
+    private void OnReload(object? sender, RoutedEventArgs e) => Report(ViewModel.Reload, () => "Reloaded");
+
+    /// <summary>Runs a save or reload and shows what happened, or the exception's message.</summary>
+    private void Report(Action action, Func<string> done)
     {
         try
         {
-            ViewModel.Reload();
-            ViewModel.StatusMessage = "Reloaded";
+            action();
+            ViewModel.StatusMessage = done();
         }
         catch (Exception ex)
         {

@@ -32,9 +32,9 @@ public class StatusPageTests : IDisposable
         Directory.Delete(_dir, true);
     }
 
-    private string Refresh<T>(string title) where T : ViewModelBase
+    private static string Refresh(string title)
     {
-        dynamic page = Pages.Of<T>(new MainWindowViewModel(), title);
+        dynamic page = Pages.Of<object>(new MainWindowViewModel(), title);
         page.Refresh();
         return page.Status;
     }
@@ -56,7 +56,7 @@ public class StatusPageTests : IDisposable
                 Thread.Sleep(100);
             Environment.SetEnvironmentVariable("PULSE_SERVER", $"unix:{socket}");
 
-            Assert.Contains("Tv_Speakers", Refresh<SoundViewModel>("Sound"));
+            Assert.Contains("Tv_Speakers", Refresh("Sound"));
         }
         finally
         {
@@ -71,7 +71,7 @@ public class StatusPageTests : IDisposable
         File.WriteAllText(wifi, "yes 71 WPA2 Den TV\nno 20 -- Guest:Open\n");
         Environment.SetEnvironmentVariable("NMCLI_STUB_WIFI_FILE", wifi);
 
-        var status = Refresh<NetworkViewModel>("Network");
+        var status = Refresh("Network");
 
         Assert.Contains("yes:Den TV:71:WPA2\nno:Guest\\:Open:20:\n", status);
         Assert.Matches(@"Den TV +[0-9a-f-]{36} +wifi +wlan0", status);
@@ -84,7 +84,7 @@ public class StatusPageTests : IDisposable
         File.WriteAllText(devices, "# paired\n12:34:56:ab:cd:ef Game Pad\n");
         Environment.SetEnvironmentVariable("BLUETOOTHCTL_STUB_DEVICES_FILE", devices);
 
-        var status = Refresh<BluetoothViewModel>("Bluetooth");
+        var status = Refresh("Bluetooth");
 
         Assert.Contains("Powered: yes", status);
         Assert.Contains("$ bluetoothctl paired-devices\nDevice 12:34:56:AB:CD:EF Game Pad\n", status);
@@ -94,9 +94,9 @@ public class StatusPageTests : IDisposable
     public void FailingCommandsComeBackAsText()
     {
         Environment.SetEnvironmentVariable("PULSE_SERVER", $"unix:{_dir}/no-server");
-        Assert.Contains("Connection failure", Refresh<SoundViewModel>("Sound"));
+        Assert.Contains("Connection failure", Refresh("Sound"));
 
         Environment.SetEnvironmentVariable("PATH", _dir);
-        Assert.Contains("$ nmcli general status\nError: ", Refresh<NetworkViewModel>("Network"));
+        Assert.Contains("$ nmcli general status\nError: ", Refresh("Network"));
     }
 }
