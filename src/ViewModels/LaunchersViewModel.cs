@@ -68,6 +68,9 @@ public class LaunchersViewModel : ViewModelBase, IWestonSectionViewModel
 
     public void LoadFromConfig(IniData data)
     {
+        // Leaving the old index first flushes the edit fields into the entries being dropped,
+        // not into the newly loaded entry at that index.
+        SelectedIndex = -1;
         _list.Clear();
         DisplayNames.Clear();
         foreach (var (key, icon, displayName, path) in WestonConfigService.GetLaunchers(data))

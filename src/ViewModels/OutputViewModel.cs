@@ -103,6 +103,9 @@ public class OutputViewModel : ViewModelBase, IWestonSectionViewModel
 
     public void LoadFromConfig(IniData data)
     {
+        // Leaving the old index first flushes the edit fields into the outputs being dropped,
+        // not into the newly loaded output at that index.
+        SelectedIndex = -1;
         _outputs.Clear();
         OutputNames.Clear();
         foreach (var o in WestonConfigService.GetOutputs(data))
@@ -114,8 +117,7 @@ public class OutputViewModel : ViewModelBase, IWestonSectionViewModel
         }
         if (_outputs.Count > 0)
         {
-            // Fields are set before SelectedIndex so that a reload with the index already 0, where
-            // SetField reports no change, flushes the fresh values instead of stale edits.
+            // The index was left above, so selecting 0 loads these same fresh values again.
             var o = _outputs[0];
             SelectedName = o.Name;
             SelectedMode = o.Mode;

@@ -147,6 +147,27 @@ public class WestonIniTests : IDisposable
         Assert.Equal("Kodi", launchers.SelectedDisplayName);
     }
 
+    [Fact]
+    public void ReloadWithAnEntrySelectedLoadsEveryEntryFromTheFile()
+    {
+        var data = new WestonConfigService().Load();
+        var outputs = new OutputViewModel();
+        var launchers = new LaunchersViewModel();
+        outputs.LoadFromConfig(data);
+        launchers.LoadFromConfig(data);
+        outputs.SelectedIndex = 1;
+        launchers.SelectedDisplayName = "Edited";
+
+        outputs.LoadFromConfig(data);
+        launchers.LoadFromConfig(data);
+
+        Assert.Equal("Kodi", launchers.SelectedDisplayName);
+        outputs.ApplyToConfig(data);
+        launchers.ApplyToConfig(data);
+        Assert.Equal("HDMI-A-2", data["output2"]["name"]);
+        Assert.Equal("Kodi", data["launcher1"]["displayname"]);
+    }
+
     [AvaloniaFact]
     public void WithoutAFileThePagesStartOnDefaultsAndSaveCreatesIt()
     {
