@@ -136,9 +136,9 @@ public class OutputViewModel : ViewModelBase, IWestonSectionViewModel
             var name = i == SelectedIndex ? SelectedName : o.Name;
             var mode = i == SelectedIndex ? SelectedMode : o.Mode;
             var transform = i == SelectedIndex ? SelectedTransform : o.Transform;
-            var selectScale = i == SelectedIndex ? SelectedScale : o.Scale;
+            var scale = i == SelectedIndex ? SelectedScale : o.Scale;
             WestonConfigService.SetOutput(
-                data, o.Key, name, mode, transform, selectScale, o.Hotplug, o.HotplugOff,
+                data, o.Key, name, mode, transform, scale, o.Hotplug, o.HotplugOff,
                 o.ModeNote,
                 o.GbmFormat,
                 o.GbmImplicitModifiers,
