@@ -13,7 +13,7 @@ public class LaunchersViewModel : ViewModelBase, IWestonSectionViewModel
     /// <summary>
     /// Key stays fixed per entry so each write goes back to the section it came from.
     /// </summary>
-    private readonly List<(string Key, string Icon, string DisplayName, string Path)> _list = new();
+    private readonly List<(string Key, string Icon, string DisplayName, string Path)> _launchers = new();
 
     public ObservableCollection<string> DisplayNames { get; } = new();
 
@@ -25,18 +25,18 @@ public class LaunchersViewModel : ViewModelBase, IWestonSectionViewModel
         {
             // Flush the edit fields into the entry being left before switching; without this,
             // edits to the previous launcher would be lost.
-            if (_selectedIndex >= 0 && _selectedIndex < _list.Count)
+            if (_selectedIndex >= 0 && _selectedIndex < _launchers.Count)
             {
-                var prev = _list[_selectedIndex];
-                _list[_selectedIndex] = (prev.Key, SelectedIcon, SelectedDisplayName, SelectedPath);
+                var prev = _launchers[_selectedIndex];
+                _launchers[_selectedIndex] = (prev.Key, SelectedIcon, SelectedDisplayName, SelectedPath);
             }
             // Fields are reloaded only when the index really changes; an out-of-range value such
             // as -1 leaves the last values in the edit fields.
             if (SetField(ref _selectedIndex, value))
             {
-                if (value >= 0 && value < _list.Count)
+                if (value >= 0 && value < _launchers.Count)
                 {
-                    var entry = _list[value];
+                    var entry = _launchers[value];
                     SelectedIcon = entry.Icon;
                     SelectedDisplayName = entry.DisplayName;
                     SelectedPath = entry.Path;
@@ -71,18 +71,18 @@ public class LaunchersViewModel : ViewModelBase, IWestonSectionViewModel
         // Leaving the old index first flushes the edit fields into the entries being dropped,
         // not into the newly loaded entry at that index.
         SelectedIndex = -1;
-        _list.Clear();
+        _launchers.Clear();
         DisplayNames.Clear();
         foreach (var (key, icon, displayName, path) in WestonConfigService.GetLaunchers(data))
         {
-            _list.Add((key, icon, displayName, path));
+            _launchers.Add((key, icon, displayName, path));
             // A blank display name falls back to the key so the list never shows an empty row.
             DisplayNames.Add(string.IsNullOrWhiteSpace(displayName) ? key : displayName);
         }
-        if (_list.Count > 0)
+        if (_launchers.Count > 0)
         {
             SelectedIndex = 0;
-            var first = _list[0];
+            var first = _launchers[0];
             SelectedIcon = first.Icon;
             SelectedDisplayName = first.DisplayName;
             SelectedPath = first.Path;
@@ -91,14 +91,14 @@ public class LaunchersViewModel : ViewModelBase, IWestonSectionViewModel
 
     public void ApplyToConfig(IniData data)
     {
-        for (int i = 0; i < _list.Count; i++)
+        for (int i = 0; i < _launchers.Count; i++)
         {
-            var key = _list[i].Key;
+            var key = _launchers[i].Key;
             // The selected entry may hold edits not yet flushed, so it is read from the edit
             // fields.
-            var icon = i == SelectedIndex ? SelectedIcon : _list[i].Icon;
-            var name = i == SelectedIndex ? SelectedDisplayName : _list[i].DisplayName;
-            var path = i == SelectedIndex ? SelectedPath : _list[i].Path;
+            var icon = i == SelectedIndex ? SelectedIcon : _launchers[i].Icon;
+            var name = i == SelectedIndex ? SelectedDisplayName : _launchers[i].DisplayName;
+            var path = i == SelectedIndex ? SelectedPath : _launchers[i].Path;
             WestonConfigService.SetLauncher(data, key, icon, name, path);
         }
     }
